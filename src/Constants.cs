@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Constants  {
+
+	//** Google Play Games Achievments and Leaderboards ** //
+	public static string LEADERBOARD_BEST_SCORE__ID = "LEADERBOARD_BEST_SCORE_ID_PLACEHOLDER";
+	public static string LEADERBOARD_CAKE_HITS__ID = "LEADERBOARD_CAKE_HITS_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_HAPPY_1000__ID = "ACHIEVEMENT_HAPPY_1000_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_HAPPY_10000__ID = "ACHIEVEMENT_HAPPY_10000_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_HAPPY_100000__ID = "ACHIEVEMENT_HAPPY_100000_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_HAPPY_1000000__ID = "ACHIEVEMENT_HAPPY_1000000_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_CHEF_MINION__ID = "ACHIEVEMENT_CHEF_MINION_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_CHEF__ID = "ACHIEVEMENT_CHEF_ID_PLACEHOLDER";
+	public static string ACHIEVMENT_CHEF_MASTER__ID = "ACHIEVEMENT_CHEF_MASTER_ID_PLACEHOLDER";
+
+	//**  Enums ** //
+	public enum GameOverReasonsEnum{HitOnHead, TimeOver};
+}
