@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine's social API: it forwards to the active platform, which the Google
+// Play Games stand-in sets.
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+		void Authenticate(Action<bool> callback);
+	}
+
+	public interface ISocialPlatform
+	{
+		ILocalUser localUser { get; }
+		void ReportScore(long score, string board, Action<bool> callback);
+		void ReportProgress(string achievementID, double progress, Action<bool> callback);
+		void ShowLeaderboardUI();
+	}
+}
+
+namespace UnityEngine
+{
+	public static class Social
+	{
+		public static ISocialPlatform Active { get; set; }
+		public static ILocalUser localUser { get { return Active.localUser; } }
+
+		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
+		public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
+	}
+}
