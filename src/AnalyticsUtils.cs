@@ -2,10 +2,6 @@ using UnityEngine;
 
 // Singleton Utils
 public class AnalyticsUtils : Singleton<AnalyticsUtils>{
-	/// <summary>
-	/// Only CheckSessionStart sets this; StartSession does not, so calling both starts two
-	/// sessions.
-	/// </summary>
 	public bool sessionStarted;
 
 	protected AnalyticsUtils () {}	
@@ -14,6 +10,7 @@ public class AnalyticsUtils : Singleton<AnalyticsUtils>{
 		// Calls are skipped when the analytics object is absent.
 		if (GoogleAnalyticsV4.instance != null) {
 			GoogleAnalyticsV4.instance.StartSession();
+			sessionStarted = true;
 		}
 	}
 	
