@@ -116,6 +116,8 @@ public class GameCanvasScript : MonoBehaviour {
 
 	private void OnGameOver(object obj){
 		mTimerIsCounting = false;
+		mExtraPointsNeedToBeAdded = 0;
+		mCurrentExtraPointCounter = 0;
 	}
 
 	private void OnChefFirstHit(object obj){

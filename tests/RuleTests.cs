@@ -39,6 +39,37 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void StarPointsPendingAtGameOverStayOutOfTheNextRound()
+	{
+		using Game game = new Game();
+		for (int round = 0; round < 30; round++)
+		{
+			game.Play();
+			for (int hit = 0; game.Count("got star item") == round && game.Scene.OnScreen("GameCanvas"); hit++)
+			{
+				game.Hit(hit);
+			}
+			float star = Time.time;
+			while (game.Scene.OnScreen("GameCanvas"))
+			{
+				game.Press(Game.Cakes[0].isToolVisible ? !Game.Data.chefIsLeftPosition : !Game.Cakes[1].rightDirection);
+			}
+			bool pending = game.Count("got star item") > round && Time.time - star < 0.75f;
+			game.Click("GameOverCanvas", "OkButton");
+			if (pending)
+			{
+				game.Play();
+				game.Hit();
+				Assert.Equal(1, Game.Data.currentGameScore);
+				game.Wait(1f);
+				Assert.True(Game.Bar < 500f);
+				return;
+			}
+		}
+		Assert.Fail("no round ended while star points were pending");
+	}
+
+	[Fact]
 	public void ClockComesOnlyInAdultsModeAndOnceInTwelveSeconds()
 	{
 		using (Game kids = new Game())
