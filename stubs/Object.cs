@@ -215,7 +215,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public Transform parent { get { return mParent; } set { SetParent(value); } }
+		public Transform parent { get { return mParent; } }
 		public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
 
 		/// <summary>World position, through the parent chain (no rotation here).</summary>
