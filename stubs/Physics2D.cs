@@ -82,9 +82,11 @@ namespace UnityEngine
 		internal static void Step(float deltaTime)
 		{
 			List<BoxCollider2D> colliders = Host.Live<BoxCollider2D>().Where(c => c.enabled).ToList();
+			// Each collider's body, looked up once a frame rather than in every pairing.
+			Dictionary<BoxCollider2D, Rigidbody2D> bodyOf = colliders.ToDictionary(c => c, c => c.Body);
 			HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			// Lowest first, so a body rests on where its support has just moved.
-			foreach (Rigidbody2D body in Host.Live<Rigidbody2D>().Where(b => !b.isKinematic).OrderBy(b => Bottom(b, colliders)).ToList())
+			foreach (Rigidbody2D body in Host.Live<Rigidbody2D>().Where(b => !b.isKinematic).OrderBy(b => Bottom(b, colliders, bodyOf)).ToList())
 			{
 				Vector2 velocity = body.velocity;
 				if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0)
@@ -101,9 +103,9 @@ namespace UnityEngine
 				}
 				Vector3 move = velocity * deltaTime;
 				(BoxCollider2D, BoxCollider2D) support = (null, null);
-				foreach (BoxCollider2D own in colliders.Where(c => c.Body == body))
+				foreach (BoxCollider2D own in colliders.Where(c => bodyOf[c] == body))
 				{
-					foreach (BoxCollider2D other in colliders.Where(c => c.Body != body && Overlap(own, c)))
+					foreach (BoxCollider2D other in colliders.Where(c => bodyOf[c] != body && Overlap(own, c)))
 					{
 						float rise = other.Max.y - own.Min.y;
 						if (rise <= Epsilon && rise >= move.y - Epsilon)
@@ -135,9 +137,9 @@ namespace UnityEngine
 			return a.Min.x < b.Max.x - Epsilon && b.Min.x < a.Max.x - Epsilon;
 		}
 
-		static float Bottom(Rigidbody2D body, List<BoxCollider2D> colliders)
+		static float Bottom(Rigidbody2D body, List<BoxCollider2D> colliders, Dictionary<BoxCollider2D, Rigidbody2D> bodyOf)
 		{
-			return colliders.Where(c => c.Body == body).Select(c => c.Min.y).DefaultIfEmpty(body.transform.position.y).Min();
+			return colliders.Where(c => bodyOf[c] == body).Select(c => c.Min.y).DefaultIfEmpty(body.transform.position.y).Min();
 		}
 
 		/// <summary>OnCollisionEnter2D to the side's body object (else its collider's), naming the other side.</summary>
