@@ -74,7 +74,7 @@ public static class Program
 		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds) ? seconds : 0f;
 	}
 
-	/// <summary>What the screen holds: canvases, chef, cakes, music.</summary>
+	/// <summary>What the screen holds: canvases, chef, cakes, time bar, background animations, music.</summary>
 	static void Show(Scene scene)
 	{
 		Console.WriteLine("---- screen ----");
@@ -91,9 +91,17 @@ public static class Program
 		var cakes = UnityEngine.Object.FindObjectsOfType<CakeScript>()
 			.Where(c => !c.GetComponent<Rigidbody2D>().isKinematic && !c.cakeData.isFlying)
 			.OrderBy(c => c.transform.position.y)
-			.Select(c => (c.cakeData.isToolVisible ? (c.cakeData.rightDirection ? "tool right" : "tool left") : "cake") +
+			.Select(c => (c.cakeData.isToolVisible ? "tool" : "cake") +
+				(c.cakeData.isToolVisible || c.cakeData.extraItem != CakeData.ExtraItemEnum.None ? (c.cakeData.rightDirection ? " right" : " left") : "") +
 				(c.cakeData.extraItem == CakeData.ExtraItemEnum.None ? "" : " + " + c.cakeData.extraItem.ToString().ToLower()));
 		Console.WriteLine("cakes, bottom up: " + (cakes.Any() ? string.Join(" | ", cakes) : "none"));
+		GameObject bar = GameObject.Find("BarImage");
+		if (scene.OnScreen("GameCanvas") && bar != null)
+		{
+			Console.WriteLine("time bar: " + bar.GetComponent<RectTransform>().sizeDelta.x.ToString("0") + " of 550");
+		}
+		Console.WriteLine("background: " + string.Join(", ", new[] { "MouseBox", "SittingMouse", "Spider" }
+			.Select(name => name + " " + (GameObject.Find(name).GetComponent<Animator>().playedState ?? "none yet"))));
 		AudioSource music = GameObject.Find("BackgroundMusic").GetComponent<AudioSource>();
 		Console.WriteLine("music: " + music.clip?.name + ", volume " + music.volume.ToString("0.0#") + (music.isPlaying ? ", playing" : ", stopped"));
 	}

@@ -100,6 +100,10 @@ public class Scene
 		Wire(settingsCanvas, "OkButton", () => gm.OnUISettingsOkPressed());
 		Wire(settingsCanvas, "HomeButton", () => gm.OnUISettingsHomeButtonPressed());
 		Texts(settingsCanvas, "KidsText", "AdultsText", "MainText");
+		// The mode labels are fixed in the scene; the scripts only colour them.
+		Text[] labels = settingsCanvas.GetComponentsInChildren<Text>();
+		labels.Single(t => t.name == "KidsText").text = "Kids";
+		labels.Single(t => t.name == "AdultsText").text = "Adults";
 
 		BuildCakePrefab();
 		gm = new GameObject("AllScripts").AddComponent<GameManagerScript>();

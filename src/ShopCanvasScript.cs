@@ -48,6 +48,7 @@ public class ShopCanvasScript : MonoBehaviour
 		// Closing on a locked chef falls back to chef 0, which has no thresholds.
 		if (!mSelectButton.interactable) {
 			Singleton<GameDataScript>.Instance.currentChefIndex = 0;
+			UpdateChefData();
 		}
 	}
 

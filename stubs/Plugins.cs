@@ -1,6 +1,6 @@
 // Stand-ins for the two plug-ins, services that are not rebuilt here: Google Play Games (sign-in,
-// leaderboards, achievements) and Google Analytics (session and screen hits, printed). Also the empty
-// namespace of the localisation plug-in, which the scripts name but do not use.
+// leaderboards, achievements, printed when unlocked) and Google Analytics (session and screen hits,
+// printed). Also the empty namespace of the localisation plug-in, which the scripts name but do not use.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,9 +55,9 @@ namespace GooglePlayGames
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			if (authenticated && progress >= 1.0)
+			if (authenticated && progress >= 1.0 && Account(achievements).Add(achievementID))
 			{
-				Account(achievements).Add(achievementID);
+				Console.WriteLine("[play games] achievement unlocked: " + achievementID);
 			}
 			callback(authenticated);
 		}

@@ -167,6 +167,10 @@ public class JobTests
 		Assert.Equal("SelectButton is not interactable", game.Scene.Unreachable("ShopCanvas", "SelectButton"));
 		game.Key(KeyCode.Escape);
 		Assert.Equal(0, Game.Data.currentChefIndex);
+		game.Click("MenuCanvas", "ShopButton");
+		Assert.Equal(("Chef Bruno", "Unlocked", null), (Game.Text("ShopCanvas", "NameText"), Game.Text("ShopCanvas", "MessageText"),
+			game.Scene.Unreachable("ShopCanvas", "SelectButton")));
+		game.Key(KeyCode.Escape);
 
 		Game.Data.bestScoreAdults = 600;
 		Game.Data.totalCakes = 1500;
