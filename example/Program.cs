@@ -88,10 +88,7 @@ public static class Program
 		}
 		SpriteRenderer chef = GameObject.Find("ChefImage").GetComponent<SpriteRenderer>();
 		Console.WriteLine("chef: " + (chef.transform.position.x < 0 ? "left" : "right") + " (" + chef.sprite?.name + ")");
-		var cakes = UnityEngine.Object.FindObjectsOfType<CakeScript>()
-			.Where(c => !c.GetComponent<Rigidbody2D>().isKinematic && !c.cakeData.isFlying)
-			.OrderBy(c => c.transform.position.y)
-			.Select(c => (c.cakeData.isToolVisible ? "tool" : "cake") +
+		var cakes = Scene.CakesInPlay.Select(c => (c.cakeData.isToolVisible ? "tool" : "cake") +
 				(c.cakeData.isToolVisible || c.cakeData.extraItem != CakeData.ExtraItemEnum.None ? (c.cakeData.rightDirection ? " right" : " left") : "") +
 				(c.cakeData.extraItem == CakeData.ExtraItemEnum.None ? "" : " + " + c.cakeData.extraItem.ToString().ToLower()));
 		Console.WriteLine("cakes, bottom up: " + (cakes.Any() ? string.Join(" | ", cakes) : "none"));

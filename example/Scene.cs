@@ -205,4 +205,15 @@ public class Scene
 	}
 
 	public IEnumerable<string> CanvasNames { get { return canvases.Keys; } }
+
+	/// <summary>The cakes in play, bottom up: neither waiting in the pool nor knocked away.</summary>
+	public static IEnumerable<CakeScript> CakesInPlay
+	{
+		get
+		{
+			return UnityEngine.Object.FindObjectsOfType<CakeScript>()
+				.Where(c => !c.GetComponent<Rigidbody2D>().isKinematic && !c.cakeData.isFlying)
+				.OrderBy(c => c.transform.position.y);
+		}
+	}
 }

@@ -76,15 +76,7 @@ public sealed class Game : IDisposable
 	public static float Bar { get { return Find<RectTransform>("BarImage").sizeDelta.x; } }
 
 	/// <summary>The cakes in play, bottom up.</summary>
-	public static CakeData[] Cakes
-	{
-		get
-		{
-			return UnityEngine.Object.FindObjectsOfType<CakeScript>()
-				.Where(c => !c.GetComponent<Rigidbody2D>().isKinematic && !c.cakeData.isFlying)
-				.OrderBy(c => c.transform.position.y).Select(c => c.cakeData).ToArray();
-		}
-	}
+	public static CakeData[] Cakes { get { return Scene.CakesInPlay.Select(c => c.cakeData).ToArray(); } }
 
 	/// <summary>Switches to kids mode in the settings.</summary>
 	public void Kids()
