@@ -69,7 +69,7 @@ public class SocialServicesHelper : Singleton<SocialServicesHelper> {
     public void MarkAchievment(string achievmentId) {
         if (Social.localUser.authenticated) {
             // Failures are logged and not retried.
-            Social.ReportProgress(achievmentId, 1.0, result => {
+            Social.ReportProgress(achievmentId, 100.0, result => {
                 if (!result) {
                     Debug.Log("Error updating achievment (" + achievmentId + ")");
                 }

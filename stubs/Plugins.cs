@@ -10,7 +10,8 @@ using UnityEngine.SocialPlatforms;
 namespace GooglePlayGames
 {
 	/// <summary>Sign-in succeeds only when PLAY_GAMES_ACCOUNT names an account. The account's best
-	/// score per leaderboard and its unlocked achievements are kept for the run.</summary>
+	/// score per leaderboard and its unlocked achievements are kept for the run. Progress is on
+	/// Unity's scale of 0 to 100: 100 unlocks an achievement.</summary>
 	public class PlayGamesPlatform : ISocialPlatform, ILocalUser
 	{
 		static readonly Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
@@ -55,7 +56,7 @@ namespace GooglePlayGames
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			if (authenticated && progress >= 1.0 && Account(achievements).Add(achievementID))
+			if (authenticated && progress >= 100.0 && Account(achievements).Add(achievementID))
 			{
 				Console.WriteLine("[play games] achievement unlocked: " + achievementID);
 			}
