@@ -45,10 +45,10 @@ public class CakeScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (cakeData.isFlying) {
-			// Despite the name this is the full screen width in units (1080 / 100 = 10.8), so a
-			// flying cake is collected only well past either edge.
-			float halfScreenWidth = AppConfigurationScript.SCREEN_WIDTH/100f;
-			if (gameObject.transform.localPosition.x < -halfScreenWidth || gameObject.transform.localPosition.x > halfScreenWidth) {
+			// The full screen width in units (1080 / 100 = 10.8), so a flying cake is collected only
+			// well past either edge.
+			float screenWidth = AppConfigurationScript.SCREEN_WIDTH/100f;
+			if (gameObject.transform.localPosition.x < -screenWidth || gameObject.transform.localPosition.x > screenWidth) {
 				// Fires every frame until the manager resets or moves the cake, so the handler
 				// must tolerate repeated calls.
 				mGameManagerScript.OnCakeCollectedEvent (gameObject);

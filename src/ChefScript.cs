@@ -7,7 +7,7 @@ public class ChefScript : MonoBehaviour {
 	private GameObject mChefGameObject;
 	private SpriteRenderer mChefSpriteRenderer;
 	private Sprite mChefNormalSprite;
-	private Sprite mChefActionScript;
+	private Sprite mChefActionSprite;
 	private Sprite[] mChefKnockOut;
 	private bool mShowKnockOutAnimation;
 	private int mCurrentKnockOutIndex;
@@ -40,7 +40,7 @@ public class ChefScript : MonoBehaviour {
 		// Resource names use a 1-based chef number, so index 0 loads "chef-1_".
 		string chef = "chef-" + (Singleton<GameDataScript>.Instance.currentChefIndex + 1) + "_";
 		mChefNormalSprite = Resources.Load (chef + "normal", typeof(Sprite)) as Sprite;
-		mChefActionScript = Resources.Load (chef + "action", typeof(Sprite)) as Sprite;
+		mChefActionSprite = Resources.Load (chef + "action", typeof(Sprite)) as Sprite;
 
 		// Six knockout frames are loaded as knock_0 to knock_5; a missing resource leaves a null
 		// sprite.
@@ -121,7 +121,7 @@ public class ChefScript : MonoBehaviour {
 
 	//** Coroutins ** //
 	private IEnumerator MakeAction(){
-		mChefSpriteRenderer.sprite = mChefActionScript;
+		mChefSpriteRenderer.sprite = mChefActionSprite;
 		yield return new WaitForSeconds (AppConfigurationScript.CHEF_MAKE_HIT_DELAY);
 		mChefSpriteRenderer.sprite = mChefNormalSprite;
 		// Sent after the hit delay so listeners react once the action pose has ended.

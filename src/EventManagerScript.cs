@@ -33,7 +33,7 @@ public class EventManagerScript : MonoBehaviour {
     #endregion Events dictionary
 
  
-    Dictionary<string, FloatEvent> eventDictionary;
+    Dictionary<string, ObjectEvent> eventDictionary;
 
     static EventManagerScript eventManager;
 
@@ -60,24 +60,24 @@ public class EventManagerScript : MonoBehaviour {
 
     void Init() {
         if (eventDictionary == null) {
-            eventDictionary = new Dictionary<string, FloatEvent>();
+            eventDictionary = new Dictionary<string, ObjectEvent>();
         }
     }
 
     public static void StartListening(string eventName, UnityAction<object> listener) {
-        FloatEvent thisEvent = null;
+        ObjectEvent thisEvent = null;
         // The first listener for a name creates its event; later ones are added to it.
         if (instance.eventDictionary.TryGetValue(eventName, out thisEvent)) {
             thisEvent.AddListener(listener);
         } else {
-            thisEvent = new FloatEvent();
+            thisEvent = new ObjectEvent();
             thisEvent.AddListener(listener);
             instance.eventDictionary.Add(eventName, thisEvent);
         }
     }
 
     public static void StopListening(string eventName, UnityAction<object> listener) {
-        FloatEvent thisEvent = null;
+        ObjectEvent thisEvent = null;
         // An unknown name or an unregistered listener is ignored.
         if (instance.eventDictionary.TryGetValue(eventName, out thisEvent)) {
             thisEvent.RemoveListener(listener);
@@ -85,7 +85,7 @@ public class EventManagerScript : MonoBehaviour {
     }
 
     public static void TriggerEvent(string eventName, object obj) {
-        FloatEvent thisEvent = null;
+        ObjectEvent thisEvent = null;
         // With no listeners registered this does nothing. Listeners run synchronously, before
         // TriggerEvent returns.
         if (instance.eventDictionary.TryGetValue(eventName, out thisEvent)) {
@@ -96,5 +96,5 @@ public class EventManagerScript : MonoBehaviour {
     /// <summary>
     /// Carries an object argument; listeners cast it themselves.
     /// </summary>
-    public class FloatEvent : UnityEvent<object> {}
+    public class ObjectEvent : UnityEvent<object> {}
 }
