@@ -105,8 +105,7 @@ public class AudioManager : Singleton<AudioManager> {
         // Resumes once the async load completes; if the resource is missing, the asset and so the
         // clip are null.
         yield return request;
-        AudioClip music = (request.asset as AudioClip);
-        musicAudioSource.clip = music;
+        musicAudioSource.clip = request.asset as AudioClip;
         EnableBackgroundMusic(true);
     }
 

@@ -139,8 +139,7 @@ public class GameCanvasScript : MonoBehaviour {
 		mExtraTimeCounter = AppConfigurationScript.EXTRA_TIME_EFFECT_TIME;
 		// The gained time is turned into bar width and spread over the effect time: 1.5 s at 52
 		// per second adds 78 width over 1 second.
-		float extraTimeAmountPerBarAmount = mBarSizePerTime * timeGained;	
-		mExtraBarSizePerTime = extraTimeAmountPerBarAmount / mExtraTimeCounter;
+		mExtraBarSizePerTime = mBarSizePerTime * timeGained / mExtraTimeCounter;
 		mAnimator.Play ("TimeUpAnimation");
 	}
 

@@ -264,10 +264,7 @@ public class GameDataScript : Singleton<GameDataScript>
 
 
 
-		string XMLStr = xmlDoc.OuterXml.ToString();
-		
-		string XMLStrEnc = SimpleAES.EncryptStringAES(XMLStr.ToString(), AppConfigurationScript.SCREEN_SIZE_MAX);	
-		return XMLStrEnc;
+		return SimpleAES.EncryptStringAES(xmlDoc.OuterXml, AppConfigurationScript.SCREEN_SIZE_MAX);
 	}
 	
 	public void SaveData ()

@@ -136,13 +136,12 @@ public class GameManagerScript : MonoBehaviour
 	void Start () 
 	{
 		// Init canvas
-		GameObject gameCanvas = GameObject.Find ("GameCanvas");
 		// Find returns null for a missing or inactive object, so every named canvas must exist and
 		// be active in the scene when Start runs.
 		mMenuCanvas = GameObject.Find ("MenuCanvas").GetComponent<Canvas>();
 		mMenuCanvasAnimator = mMenuCanvas.gameObject.GetComponent<Animator>();
 		mMenuCanvasScript = mMenuCanvas.gameObject.GetComponent<MenuCanvasScript>();
-		mGameCanvas = gameCanvas.GetComponent<Canvas>();
+		mGameCanvas = GameObject.Find ("GameCanvas").GetComponent<Canvas>();
 		mPauseCanvas = GameObject.Find ("PauseCanvas").GetComponent<Canvas>();
 		mGameOverCanvas = GameObject.Find ("GameOverCanvas").GetComponent<Canvas>();
 		mShopCanvas = GameObject.Find ("ShopCanvas").GetComponent<Canvas>();
@@ -401,7 +400,7 @@ public class GameManagerScript : MonoBehaviour
 				}
 				
 				// With no earlier tool, a tool shows with 50% chance.
-				cakeData.isToolVisible = (Random.Range (0, 2) == 0 ? true : false);
+				cakeData.isToolVisible = Random.Range (0, 2) == 0;
 			}
 			
 			// Extra item
@@ -427,7 +426,7 @@ public class GameManagerScript : MonoBehaviour
 		if (specialAllowedDirection == ToolAllowedEnum.AllowedBothSides) 
 		{
 			// Random.Range with ints excludes the maximum, so this gives 0 or 1 with equal chance.
-			cakeData.rightDirection = (Random.Range (0, 2) == 0 ? true : false);
+			cakeData.rightDirection = Random.Range (0, 2) == 0;
 		}
 		else if (specialAllowedDirection == ToolAllowedEnum.AllowedOnLeft) 
 		{

@@ -65,7 +65,6 @@ public class LocalStorage {
     /// </summary>
     /// <returns><c>true</c> if is file exists; otherwise, <c>false</c>.</returns>
     static bool isFileExists() {
-        bool isFileExists = File.Exists(LocalStorage.GetDocumentsFile());
-        return isFileExists;
+        return File.Exists(LocalStorage.GetDocumentsFile());
     }
 }
