@@ -99,11 +99,10 @@ public class Scene
 		Child(Wire(settingsCanvas, "SwitchButton", settingsScript.SwitchMode).gameObject, "SwitchImage", typeof(RectTransform), typeof(Image));
 		Wire(settingsCanvas, "OkButton", () => gm.OnUISettingsOkPressed());
 		Wire(settingsCanvas, "HomeButton", () => gm.OnUISettingsHomeButtonPressed());
-		Texts(settingsCanvas, "KidsText", "AdultsText", "MainText");
 		// The mode labels are fixed in the scene; the scripts only colour them.
-		Text[] labels = settingsCanvas.GetComponentsInChildren<Text>();
-		labels.Single(t => t.name == "KidsText").text = "Kids";
-		labels.Single(t => t.name == "AdultsText").text = "Adults";
+		Child(settingsCanvas, "KidsText", typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "Kids";
+		Child(settingsCanvas, "AdultsText", typeof(RectTransform), typeof(Text)).GetComponent<Text>().text = "Adults";
+		Texts(settingsCanvas, "MainText");
 
 		BuildCakePrefab();
 		gm = new GameObject("AllScripts").AddComponent<GameManagerScript>();
